@@ -5,6 +5,7 @@ using System.Web.Security;
 using System.Security.Principal;
 using System.Web.Routing;
 using Entity;
+using DienChanV1.Authenticate;
 
 
 namespace DienChanV1

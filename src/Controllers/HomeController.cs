@@ -51,7 +51,7 @@ namespace DienChanV1.Controllers
             Session["LayoutPath"] = null;
             Session["isAdmin"] = "0";
             Session.Clear();
-            return View();
+            return View("Login");
         }
 
         public ActionResult LogOut()
@@ -210,6 +210,7 @@ namespace DienChanV1.Controllers
                 string lstPoint = TempData.ContainsKey("lstPoint") ? TempData["lstPoint"].ToString() : string.Empty;
                 report = Business.HuyetProvider.GetGroupPointReport(sReportFileName, imageLayout, name, lstPoint);
                 TempData["dataExportFile"] = report;
+                TempData["dataExportFileTres"] = report;
                 return StiMvcViewer.GetReportSnapshotResult(report);
 
             }

@@ -1,0 +1,7 @@
+namespace Entity
+{
+    public class AuditLogParameterEntity
+    {
+        public string LanguageUse { get; set; }
+    }
+}

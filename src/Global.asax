@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="DienChanV1.MvcApplication" Language="C#" %>
