@@ -55,5 +55,18 @@ namespace DienChanV1.Tests
         {
             return Post(url, form).GetProperty("status").GetBoolean();
         }
+
+        /// <summary>The item of the answer's data whose key reads value, or null.</summary>
+        public JsonElement? Find(string url, string key, object value)
+        {
+            foreach (var item in Post(url).GetProperty("data").EnumerateArray())
+            {
+                if (item.GetProperty(key).ToString() == value.ToString())
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
     }
 }
