@@ -273,7 +273,7 @@ namespace DienChanV1.Controllers
             {
                 ErrorHandle.WriteError(ex);
             }
-            return View();
+            return new EmptyResult();
         }
 
         public ActionResult ExportFilePrint()
@@ -301,7 +301,7 @@ namespace DienChanV1.Controllers
             {
                 ErrorHandle.WriteError(ex);
             }
-            return View();
+            return new EmptyResult();
         }
 
         public ActionResult ExportFileExcel()
@@ -325,7 +325,7 @@ namespace DienChanV1.Controllers
             {
                 ErrorHandle.WriteError(ex);
             }
-            return View();
+            return new EmptyResult();
         }
     }
 }
