@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
 using Xunit;
 
 namespace DienChanV1.Tests
@@ -24,6 +28,10 @@ namespace DienChanV1.Tests
             Assert.Equal("dd", group.GetProperty("Description").GetString());
             Assert.Equal("5", group.GetProperty("Points").GetString());
             Assert.True(site.Status("Admin/AddGroupLink", "GroupID", id, "Link", "https://www.youtube.com/watch?v=abc"));
+            Assert.Equal(HttpStatusCode.NotFound, site.Http.GetAsync("Admin/RemoveGroupInfo?GroupID=" + id).Result.StatusCode);
+            var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["GroupID"] = id });
+            Assert.Equal(HttpStatusCode.InternalServerError, site.Http.PostAsync("Admin/RemoveGroupInfo", form).Result.StatusCode);
+            Assert.NotNull(site.Find("Home/GetBoHuyet?isPass=true", "GroupID", id));
             Assert.True(site.Status("Admin/RemoveGroupInfo", "GroupID", id));
             Assert.Null(site.Find("Home/GetBoHuyet?isPass=true", "GroupID", id));
             Assert.Empty(site.Post("Admin/GetAllLinks?groupID=" + id).GetProperty("data").EnumerateArray());
@@ -37,14 +45,14 @@ namespace DienChanV1.Tests
         {
             var site = Site.LoggedIn();
             string id = AddGroup(site, "L" + Guid.NewGuid());
-            Assert.True(site.Status("Admin/AddGroupLink", "GroupID", id, "Link", "https://www.youtube.com/watch?v=abc123"));
-            Assert.False(site.Status("Admin/AddGroupLink", "GroupID", id, "Link", "https://youtu.be/abc123"));
+            Assert.True(site.Status("Admin/AddGroupLink", "GroupID", id, "Link", "https://www.youtube.com/watch?v=abc123&t=42s"));
+            Assert.True(site.Status("Admin/AddGroupLink", "GroupID", id, "Link", "https://youtu.be/abc123"));
             Assert.False(site.Status("Admin/AddGroupLink", "GroupID", "999999", "Link", "https://www.youtube.com/watch?v=x"));
-            var link = site.Find("Admin/GetAllLinks?groupID=" + id, "GroupID", id).Value;
-            Assert.Equal("https://www.youtube.com/embed/abc123", link.GetProperty("Link").GetString());
-            string linkID = link.GetProperty("LinkID").ToString();
+            var links = site.Post("Admin/GetAllLinks?groupID=" + id).GetProperty("data").EnumerateArray().ToList();
+            Assert.Equal(new[] { "https://www.youtube.com/embed/abc123", "https://www.youtube.com/embed/abc123" }, links.Select(l => l.GetProperty("Link").GetString()));
+            string linkID = links[0].GetProperty("LinkID").ToString();
             Assert.True(site.Status("Admin/RemoveGroupLink", "linkID", linkID));
-            Assert.Empty(site.Post("Admin/GetAllLinks?groupID=" + id).GetProperty("data").EnumerateArray());
+            Assert.Single(site.Post("Admin/GetAllLinks?groupID=" + id).GetProperty("data").EnumerateArray());
             Assert.False(site.Status("Admin/RemoveGroupLink", "linkID", linkID));
         }
 

@@ -39,6 +39,7 @@ namespace DienChanV1.Tests
             Assert.Equal(HttpStatusCode.Found, response.StatusCode);
             Assert.Equal("/Home/Contact", response.Headers.Location.OriginalString);
             Assert.Contains("[en-US]</a>", site.Text("Nav/MultiLanguage"));
+            Assert.Equal("/", site.Send("Nav/SwitchLang?lang=en-US&returnUrl=http://example.com/").Headers.Location.OriginalString);
         }
     }
 }

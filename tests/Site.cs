@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using System.Text.Json;
 using Xunit;
 
@@ -29,9 +30,13 @@ namespace DienChanV1.Tests
             return Post("Home/GetLogin", "UserName", user, "Password", password, "followUserName", "true", "LangID", lang).GetProperty("success").GetBoolean();
         }
 
+        private string token;
+
+        /// <summary>Posts the form with the anti-forgery token of the admin screen.</summary>
         public HttpResponseMessage Send(string url, params string[] form)
         {
-            var pairs = new List<KeyValuePair<string, string>>();
+            token ??= Regex.Match(Http.GetStringAsync("Admin/admin").Result, "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)").Groups[1].Value;
+            var pairs = new List<KeyValuePair<string, string>> { new("__RequestVerificationToken", token) };
             for (int i = 0; i < form.Length; i += 2)
             {
                 pairs.Add(new KeyValuePair<string, string>(form[i], form[i + 1]));

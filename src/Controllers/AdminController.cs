@@ -52,6 +52,7 @@ namespace DienChanV1.Controllers
             return obj;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult AddBodyItem(BodyEntity obj)
         {
             var result = new JsonResult();
@@ -79,6 +80,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult UpdateBodyItem(BodyEntity obj)
         {
             var result = new JsonResult();
@@ -106,6 +108,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult UpdateSubBodyItem(SubBodyEntity obj)
         {
             var result = new JsonResult();
@@ -133,6 +136,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult RemoveBodyItem(int positionID)
         {
             var result = new JsonResult();
@@ -233,6 +237,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult UpdateDataPoint(PointEntity obj, bool isSaveMirron = false)
         {
             var result = new JsonResult();
@@ -260,6 +265,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult AddNewDataPoint(PointEntity obj, bool isSaveMirron = false)
         {
             var result = new JsonResult();
@@ -287,6 +293,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult RemoveDataPoint(PointEntity obj, bool isMirron = false)
         {
             var result = new JsonResult();
@@ -345,6 +352,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult UpdateUserInfo(UsersEntity obj)
         {
             var result = new JsonResult();
@@ -373,6 +381,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult RemoveUser(UsersEntity obj)
         {
             var result = new JsonResult();
@@ -401,6 +410,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult ChangePassword(UsersEntity obj)
         {
             var result = new JsonResult();
@@ -429,6 +439,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult AddUserInfo(UsersEntity obj)
         {
             var result = new JsonResult();
@@ -461,6 +472,7 @@ namespace DienChanV1.Controllers
 
         #region GroupInfo
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult UpdateGroupInfo(GroupHuyetEntity obj)
         {
             var result = new JsonResult();
@@ -489,6 +501,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult AddGroupInfo(GroupHuyetEntity obj)
         {
             var result = new JsonResult();
@@ -516,6 +529,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult UpdatePointsInGroupInfo(GroupHuyetEntity obj)
         {
             var result = new JsonResult();
@@ -544,6 +558,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult RemoveGroupInfo(GroupHuyetEntity obj)
         {
             var result = new JsonResult();
@@ -601,6 +616,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult SaveSysPara(MainSystemParaEntity obj)
         {
             var result = new JsonResult();
@@ -665,6 +681,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult RemoveGroupLink(int linkID)
         {
             var result = new JsonResult();
@@ -692,6 +709,7 @@ namespace DienChanV1.Controllers
             return result;
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public JsonResult AddGroupLink(GroupHuyetLinkEntity obj)
         {
             var result = new JsonResult();
@@ -708,8 +726,9 @@ namespace DienChanV1.Controllers
 
                 #endregion
 
-                var param = obj.Link.Split('=');
-                obj.Link = "https://www.youtube.com/embed/" + param[1];
+                var param = obj.Link.Split('?');
+                string videoID = param.Length > 1 ? HttpUtility.ParseQueryString(param[1])["v"] : null;
+                obj.Link = "https://www.youtube.com/embed/" + (videoID ?? param[0].Substring(param[0].LastIndexOf('/') + 1));
 
                 result = Json(new { status = AdminProvider.AddLinkYoutube(obj) }, JsonRequestBehavior.AllowGet);
             }

@@ -218,7 +218,7 @@ namespace DienChanV1.Controllers
             {
                 ErrorHandle.WriteError(ex);
             }
-            return null;
+            return new HttpStatusCodeResult(500);
         }
 
         public ContentResult RenderBitmapLayout (GroupHuyetEntity obj)
@@ -255,7 +255,7 @@ namespace DienChanV1.Controllers
         {
             try
             {
-                StiReport report = (StiReport)TempData["dataExportFile"];
+                StiReport report = (StiReport)TempData.Peek("dataExportFile");
                 var compressedms = new MemoryStream();
                 var settings = new Stimulsoft.Report.Export.StiPdfExportSettings();
                 Stimulsoft.Report.Export.StiPdfExportService service = new Stimulsoft.Report.Export.StiPdfExportService();
@@ -280,7 +280,7 @@ namespace DienChanV1.Controllers
         {
             try
             {
-                StiReport report = (StiReport)TempData["dataExportFileTres"];
+                StiReport report = (StiReport)TempData.Peek("dataExportFileTres");
                 var compressedms = new MemoryStream();
                 var settings = new Stimulsoft.Report.Export.StiPdfExportSettings();
                 settings.AutoPrintMode = Stimulsoft.Report.Export.StiPdfAutoPrintMode.Dialog;
@@ -308,13 +308,13 @@ namespace DienChanV1.Controllers
         {
             try
             {
-                StiReport report = (StiReport)TempData["dataExportFileTres"];
+                StiReport report = (StiReport)TempData.Peek("dataExportFileTres");
                 var compressedms = new MemoryStream();
                 Stimulsoft.Report.Export.StiExcelExportService service = new Stimulsoft.Report.Export.StiExcelExportService();
                 service.ExportExcel(report, compressedms);
 
                 Response.Clear();
-                Response.ContentType = "text/csv";
+                Response.ContentType = "application/vnd.ms-excel";
                 Response.AddHeader("content-disposition", "attachment;filename=Report.xls");
                 Response.Cache.SetCacheability(HttpCacheability.NoCache);
                 Response.BinaryWrite(compressedms.ToArray());

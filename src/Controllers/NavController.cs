@@ -31,7 +31,7 @@ namespace DienChanV1.Controllers
             {
                 ErrorHandle.WriteError(ex.Message);
             }
-            return Redirect(returnUrl);
+            return Redirect(Url.IsLocalUrl(returnUrl) ? returnUrl : Url.Action("Index", "Home"));
         }
 
         public PartialViewResult MultiLanguage()
