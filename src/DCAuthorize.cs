@@ -25,15 +25,12 @@ namespace DienChanV1
                 httpContext.Request.Cookies[cookieName] == null)
                 return false;
             var authTicket = FormsAuthentication.Decrypt(httpContext.Request.Cookies[cookieName].Value);
-            var roles = authTicket.UserData;
-            IPrincipal userPrincipal = new CustomPrincipal(authTicket.Name);
-            httpContext.User = userPrincipal;
+            httpContext.User = new CustomPrincipal(authTicket.Name);
             return true;
         }
 
         protected override void HandleUnauthorizedRequest(AuthorizationContext filterContext)
         {
-            var webContext = HttpContext.Current;
             if (!filterContext.HttpContext.Request.IsAuthenticated)
             {
                 var isAjaxCall = filterContext.HttpContext.Request.Headers["X-Requested-With"] == "XMLHttpRequest"
@@ -58,7 +55,7 @@ namespace DienChanV1
             {
                 if (filterContext.HttpContext.Request.IsAuthenticated)
                 {
-                    filterContext.Result = new HttpStatusCodeResult((int)System.Net.HttpStatusCode.Forbidden);
+                    filterContext.Result = new HttpStatusCodeResult(System.Net.HttpStatusCode.Forbidden);
                 }
                 else
                 {
