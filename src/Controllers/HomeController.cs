@@ -203,12 +203,11 @@ namespace DienChanV1.Controllers
         {
             try
             {
-                StiReport report = new StiReport();
                 string sReportFileName = TempData.ContainsKey("sReportFileName") ? TempData["sReportFileName"].ToString() : string.Empty;
                 string imageLayout = TempData.ContainsKey("imageLayout") ? TempData["imageLayout"].ToString() : null;
                 string name = TempData.ContainsKey("name") ? TempData["name"].ToString() : string.Empty;
                 string lstPoint = TempData.ContainsKey("lstPoint") ? TempData["lstPoint"].ToString() : string.Empty;
-                report = Business.HuyetProvider.GetGroupPointReport(sReportFileName, imageLayout, name, lstPoint);
+                StiReport report = Business.HuyetProvider.GetGroupPointReport(sReportFileName, imageLayout, name, lstPoint);
                 TempData["dataExportFile"] = report;
                 TempData["dataExportFileTres"] = report;
                 return StiMvcViewer.GetReportSnapshotResult(report);
@@ -218,7 +217,7 @@ namespace DienChanV1.Controllers
             {
                 ErrorHandle.WriteError(ex);
             }
-            return new HttpStatusCodeResult(500);
+            return new HttpStatusCodeResult(System.Net.HttpStatusCode.InternalServerError);
         }
 
         public ContentResult RenderBitmapLayout (GroupHuyetEntity obj)
@@ -257,7 +256,6 @@ namespace DienChanV1.Controllers
             {
                 StiReport report = (StiReport)TempData.Peek("dataExportFile");
                 var compressedms = new MemoryStream();
-                var settings = new Stimulsoft.Report.Export.StiPdfExportSettings();
                 Stimulsoft.Report.Export.StiPdfExportService service = new Stimulsoft.Report.Export.StiPdfExportService();
                 service.ExportPdf(report, compressedms);
                 Response.ClearContent();
